@@ -55,7 +55,7 @@ namespace CallC
         [DllImport("c_test_lib.dll")]
         public static extern void Reverse(StringBuilder s);
 
-        [DllImport("c_test_lib.dll")]
+        [DllImport("c_test_lib.dll", PreserveSig = false)]
         public static extern void BeCareful();
 
         static void Main(string[] args)
